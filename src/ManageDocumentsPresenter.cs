@@ -1,5 +1,5 @@
 using System;
-using Garsavik.ConcordFaxBL;
+using DropFolderFaxBL;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 

@@ -1,11 +1,10 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DropFolder.BL;
+using DropFolderFaxBL;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.IO;
-using DropFolder;
 using log4net;
 
 namespace FenroRix

@@ -513,6 +513,7 @@ namespace FenroRix
 			service.ServiceUserName = ConfigSettings.WebServiceUsername;
 
 			service.ServicePassword = ConfigSettings.WebServicePassword;
+			service.ServiceLocation = ConfigSettings.WebServiceUrl;
 			string validationError = service.ValidateCredentials();
 			if (validationError == "success")
 			{

@@ -1,6 +1,6 @@
 using System.IO;
 
-namespace FenroRix
+namespace DropFolderFaxBL
 {
     public class TifDocument
     {

@@ -1,0 +1,9 @@
+namespace DropFolderFaxBL
+{
+    public enum MessageType
+    {
+        EmailClientMessage,
+        EMapiMessage,
+        WebServiceMessage
+    }
+}
