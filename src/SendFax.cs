@@ -103,9 +103,12 @@ namespace FenroRix
             get { return WindowState == FormWindowState.Minimized; }
         }
 
+        /// <summary>
+        /// Normal and on screen: a dialog put away to the tray is not.
+        /// </summary>
         public bool FormNormalized
         {
-            get { return WindowState == FormWindowState.Normal; }
+            get { return Visible && WindowState == FormWindowState.Normal; }
         }
 
         public bool EndSessionPending
@@ -598,7 +601,6 @@ namespace FenroRix
             FormBorderStyle = FormBorderStyle.FixedSingle;
             MaximizeBox = false;
             Name = "SendFax";
-            ShowInTaskbar = false;
             Text = "Send Fax";
             Load += new EventHandler(SendFax_Load);
             Resize += new EventHandler(SendFax_Resize);

@@ -703,7 +703,7 @@ namespace FenroRix
                     view.ShowWarningMessageBox("Fax Number should be at least 8 digits or longer");
                     return;
                 }
-                else if (faxNumber.Length < 10)
+                else if (faxNumber.Length < 10 && ConfigSettings.ValidateDomestic)
                 {
                     log.Warn("Fax Number should be at least 10 digits or longer");
                     view.ShowWarningMessageBox("Fax Number should be at least 10 digits or longer");

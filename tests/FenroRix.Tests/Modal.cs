@@ -15,6 +15,7 @@ namespace FenroRix.Tests
     {
         private readonly Timer timer = new Timer();
         private readonly Queue<object> answers;
+        private readonly HashSet<Form> answered = new HashSet<Form>();
         public readonly List<string> Seen = new List<string>();
 
         public Modal(params object[] answers)
@@ -27,11 +28,13 @@ namespace FenroRix.Tests
 
         private void Tick(object sender, EventArgs e)
         {
-            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            // A dialog answered by the last tick may not have closed yet.
+            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !answered.Contains(f));
             if (dialog == null)
             {
                 return;
             }
+            answered.Add(dialog);
             // Mono's message box paints its text itself, so it is read from the form's field.
             FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             IEnumerable<string> texts = AllControls(dialog).Where(c => c is Label || c is TextBox).Select(c => c.Text);
