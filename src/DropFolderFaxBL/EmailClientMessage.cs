@@ -1,4 +1,5 @@
 using System;
+using log4net;
 
 namespace DropFolderFaxBL
 {
@@ -7,9 +8,20 @@ namespace DropFolderFaxBL
     /// </summary>
     public class EmailClientMessage : Message
     {
+        private static ILog log = LogManager.GetLogger(typeof(EmailClientMessage).Name);
+
         public override bool Send()
         {
-            throw new NotImplementedException();
+            // No session: the mail client logs on itself (asking the user if it must) and shows
+            // the mail in its window before it goes.
+            uint result = SimpleMapi.SendMail(IntPtr.Zero, this, SimpleMapi.MAPI_LOGON_UI | SimpleMapi.MAPI_DIALOG);
+            if (result != SimpleMapi.SUCCESS_SUCCESS)
+            {
+                LastError = SimpleMapi.ErrorText(result);
+                log.ErrorFormat("MAPISendMail failed: {0}", LastError);
+                return false;
+            }
+            return true;
         }
     }
 }
