@@ -15,6 +15,7 @@ namespace FenroRix.Properties
 
 		public Settings()
 		{
+			this.SettingsSaving += this.SettingsSavingEventHandler;
 			if (ShouldUpgrade)
 			{
 				Upgrade();
@@ -38,8 +39,13 @@ namespace FenroRix.Properties
 		{
 		}
 
+		/// <summary>
+		/// The address book is edited in place, which marks nothing changed; assigning it marks it,
+		/// so Save writes the edits.
+		/// </summary>
 		private void SettingsSavingEventHandler(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			this["AddressBook"] = this["AddressBook"];
 		}
 
 		public static Settings Default {

@@ -15,7 +15,6 @@ namespace FenroRix.Tests
     {
         private readonly Timer timer = new Timer();
         private readonly Queue<object> answers;
-        private readonly HashSet<Form> answered = new HashSet<Form>();
         public readonly List<string> Seen = new List<string>();
 
         public Modal(params object[] answers)
@@ -28,22 +27,22 @@ namespace FenroRix.Tests
 
         private void Tick(object sender, EventArgs e)
         {
-            // A dialog answered by the last tick may not have closed yet.
-            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !answered.Contains(f));
+            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
             if (dialog == null)
             {
                 return;
             }
-            answered.Add(dialog);
             // Mono's message box paints its text itself, so it is read from the form's field.
             FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             IEnumerable<string> texts = AllControls(dialog).Where(c => c is Label || c is TextBox).Select(c => c.Text);
             Seen.Add(string.Join("|", texts.Concat(new[] { dialog.Text, message == null ? "" : (string)message.GetValue(dialog) })));
             object answer = answers.Count > 0 ? answers.Dequeue() : "OK";
             Action<Form> action = answer as Action<Form>;
+            // Answers are posted: Mono fires no tick while one runs, so a dialog that an answer
+            // opens could not be answered from inside this tick.
             if (action != null)
             {
-                action(dialog);
+                dialog.BeginInvoke((MethodInvoker)(() => action(dialog)));
                 return;
             }
             Button button = AllControls(dialog).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == (string)answer);
@@ -51,7 +50,7 @@ namespace FenroRix.Tests
             {
                 throw new InvalidOperationException("No button " + answer + " on " + Seen.Last());
             }
-            button.PerformClick();
+            dialog.BeginInvoke((MethodInvoker)(() => button.PerformClick()));
         }
 
         public static IEnumerable<Control> AllControls(Control parent)
