@@ -85,49 +85,99 @@ namespace FenroRix.Tests
             return (WebServiceMessage)message;
         }
 
-        [Fact]
-        public void SendStoresTheFaxAndReturnsItsJobId()
+        private static XElement StoredFax(string job)
         {
-            string file = Path.Combine(Path.GetTempPath(), "ws-" + Guid.NewGuid().ToString("N") + ".tif");
-            byte[] tiff = new byte[] { 0x49, 0x49, 0x2A, 0x00, 8, 0, 0, 0, 0xFF, 0x00, 0x7F };
-            File.WriteAllBytes(file, tiff);
-            DropFolderFaxBL.ConfigSettings.SoftwareClientVersion = "P2F1.0.0.0";
-            try
+            using (XmlDictionaryReader reader = JsonReaderWriterFactory.CreateJsonReader(File.ReadAllBytes(Path.Combine(job, "fax.json")), XmlDictionaryReaderQuotas.Max))
             {
-                WebServiceMessage message = NewMessage("s3cret", file);
-
-                Assert.True(message.Send(), message.LastError);
-
-                string jobId = Assert.Single(message.JobIdList);
-                string job = Path.Combine(folder, jobId);
-                Assert.Equal(tiff, File.ReadAllBytes(Path.Combine(job, Path.GetFileName(file))));
-                XElement fax;
-                using (XmlDictionaryReader reader = JsonReaderWriterFactory.CreateJsonReader(File.ReadAllBytes(Path.Combine(job, "fax.json")), XmlDictionaryReaderQuotas.Max))
-                {
-                    fax = XElement.Load(reader);
-                }
-                Assert.Equal("15555550123", (string)fax.Element("FaxNumber"));
-                Assert.Equal("Cover:Standard", (string)fax.Element("CoverName"));
-                Assert.Equal("Quarterly figures", (string)fax.Element("CoverSubject"));
-                Assert.Equal("Sam Sender", (string)fax.Element("SenderName"));
-                Assert.Equal("True", (string)fax.Element("IncludeDeliveredImage"));
-                Assert.Equal("P2F1.0.0.0", (string)fax.Element("SoftwareClientVersion"));
-            }
-            finally
-            {
-                File.Delete(file);
+                return XElement.Load(reader);
             }
         }
 
-        [Fact]
-        public void WrongPasswordFailsWithTheServiceError()
+        /// <summary>
+        /// The Sending window's lines once it has finished; the window is then closed.
+        /// </summary>
+        private static string[] SendingWindowStatus()
         {
-            WebServiceMessage message = NewMessage("wrong", null);
+            for (int i = 0; i < 200; i++)
+            {
+                SendThreaded window = Application.OpenForms.OfType<SendThreaded>().FirstOrDefault();
+                string[] status = window == null ? new string[0] : (string[])window.Invoke((Func<string[]>)(() => Modal.Find<ListBox>(window, "listBoxStatus").Items.Cast<string>().ToArray()));
+                if (status.Contains("Finished"))
+                {
+                    window.Invoke((MethodInvoker)(() => Modal.Find<Button>(window, "buttonClose").PerformClick()));
+                    return status;
+                }
+                System.Threading.Thread.Sleep(100);
+            }
+            throw new TimeoutException("The Sending window did not finish");
+        }
 
-            Assert.False(message.Send());
+        private static void PrintAndAddRecipient(SendFax form, string folder, string name, string faxNumber)
+        {
+            SendFaxTests.Deliver(form, "1", "1", SendFaxTests.PrintTiff(folder, "page.tif"));
+            form.RecipientNameToAdd = name;
+            form.RecipientFaxNumberToAdd = faxNumber;
+            Modal.Find<Button>(form, "buttonAddRecipient").PerformClick();
+        }
 
-            Assert.Equal("Invalid user name or password", message.LastError);
-            Assert.Empty(Directory.GetDirectories(folder));
+        [Fact]
+        public void SendingWindowListsEachRecipientsJobIdOrTheServiceError()
+        {
+            FieldInfo cachedUrl = typeof(ConfigSettings).GetField("webServiceUrl", BindingFlags.NonPublic | BindingFlags.Static);
+            string printed = Path.Combine(Path.GetTempPath(), "ws-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(printed);
+            try
+            {
+                Properties.Settings.Default.Reset();
+                Properties.Settings.Default["WebServiceUrl"] = url;
+                cachedUrl.SetValue(null, null);
+                ConfigSettings.TransportType = "webserviceclient";
+                ConfigSettings.WebServiceUsername = "faxuser";
+                ConfigSettings.WebServicePassword = "s3cret";
+                ConfigSettings.WebServiceNotificationEmailAddress = "notify@example.com";
+                using (SendFax form = new SendFax())
+                using (new Modal((Action<Form>)(cover =>
+                {
+                    Modal.Find<CheckBox>(cover, "checkBoxIncludeCoverPage").Checked = true;
+                    Modal.Find<TextBox>(cover, "textBoxSubject").Text = "Quarterly figures";
+                    Modal.Find<TextBox>(cover, "textBoxSenderName").Text = "Sam Sender";
+                    Modal.Find<Button>(cover, "buttonOk").PerformClick();
+                })))
+                {
+                    form.Show();
+                    PrintAndAddRecipient(form, printed, "Ann Reader", "15555550123");
+                    form.RecipientNameToAdd = "Bob Reader";
+                    form.RecipientFaxNumberToAdd = "15555550124";
+                    Modal.Find<Button>(form, "buttonCoverPage").PerformClick();
+                    Modal.Find<Button>(form, "buttonSend").PerformClick();
+
+                    string[] status = SendingWindowStatus();
+                    Assert.Equal(new[] { "Submitting faxes", "Name: Ann Reader Fax Number: 15555550123", "Submitted", "Job Id: 1",
+                        "Name: Bob Reader Fax Number: 15555550124", "Submitted", "Job Id: 2", "Finished" }, status);
+                    foreach (string job in new[] { "1", "2" })
+                    {
+                        XElement fax = StoredFax(Path.Combine(folder, job));
+                        Assert.Equal("Cover", (string)fax.Element("CoverName"));
+                        Assert.Equal("Quarterly figures", (string)fax.Element("CoverSubject"));
+                        Assert.Equal("Sam Sender", (string)fax.Element("SenderName"));
+                        Assert.Equal("notify@example.com", (string)fax.Element("EmailNotificationAddress"));
+                        Assert.True(File.Exists(Path.Combine(folder, job, "page.tif")));
+                    }
+                    Assert.False(File.Exists(Path.Combine(printed, "page.tif")));
+
+                    ConfigSettings.WebServicePassword = "wrong";
+                    PrintAndAddRecipient(form, printed, "Ann Reader", "15555550123");
+                    Modal.Find<Button>(form, "buttonSend").PerformClick();
+                    Assert.Contains("Fax Failed: Invalid user name or password", SendingWindowStatus());
+                    Assert.Equal(2, Directory.GetDirectories(folder).Length);
+                }
+            }
+            finally
+            {
+                Properties.Settings.Default.Reset();
+                cachedUrl.SetValue(null, null);
+                Directory.Delete(printed, true);
+            }
         }
 
         [Fact]
