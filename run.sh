@@ -13,4 +13,4 @@ python3 stubs/faxservice/faxservice.py "$port" "${FAX_USER:-demo}" "${FAX_PASSWO
 service=$!
 trap 'kill $service' EXIT
 sed -i "s#<value>https\?://[^<]*</value>#<value>http://127.0.0.1:$port/fax</value>#" "$out/FenroRix.exe.config"
-LD_LIBRARY_PATH="$PWD/stubs/win32/out" MONO_IOMAP=all mono "$out/FenroRix.exe"
+LD_LIBRARY_PATH="$PWD/stubs/win32/out" MONO_IOMAP=all MONO_MANAGED_WATCHER=enabled mono "$out/FenroRix.exe"

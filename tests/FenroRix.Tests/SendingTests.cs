@@ -98,6 +98,37 @@ namespace FenroRix.Tests
         }
 
         [Fact]
+        public void ClientMatterCodeIsAskedBeforeSendingAndBecomesTheReferenceId()
+        {
+            ConfigSettings.TransportType = "emailclient";
+            Settings.Default["RequiresCaseMatter"] = true;
+            try
+            {
+                using (SendFax form = new SendFax())
+                using (Modal modal = new Modal(
+                    (Action<Form>)(code => Modal.Find<Button>(code, "buttonOk").PerformClick()),
+                    "OK",
+                    (Action<Form>)(code =>
+                    {
+                        Modal.Find<TextBox>(code, "textBoxClientMatterCode").Text = "CM-77";
+                        Modal.Find<Button>(code, "buttonOk").PerformClick();
+                    })))
+                {
+                    form.Show();
+                    SendFaxTests.Deliver(form, "1", "1", SendFaxTests.PrintTiff(folder, "page.tif"));
+                    form.RecipientFaxNumberToAdd = "15555550101";
+                    Modal.Find<Button>(form, "buttonSend").PerformClick();
+                    Assert.Contains("You must supply a client case matter", modal.Seen[1]);
+                }
+                Assert.Contains("Reference Id: CM-77", Mails(1).Single());
+            }
+            finally
+            {
+                Settings.Default["RequiresCaseMatter"] = false;
+            }
+        }
+
+        [Fact]
         public void GroupJobWithAKnownNumberIsSentAtOnceWhenTheDialogIsNotForced()
         {
             ConfigSettings.TransportType = "emailclient";
