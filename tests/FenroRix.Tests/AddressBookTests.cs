@@ -19,6 +19,12 @@ namespace FenroRix.Tests
 
         private readonly DataTable saved = Properties.Settings.Default.AddressBook;
 
+        public AddressBookTests()
+        {
+            // Mono's file dialogs open on the desktop folder and, where it is missing, say so first.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+        }
+
         public void Dispose()
         {
             Properties.Settings.Default.AddressBook = saved;
@@ -44,15 +50,14 @@ namespace FenroRix.Tests
         }
 
         /// <summary>
-        /// Clicks a button once the dialog's timer tick is over, so that a dialog it opens is
-        /// answered too.
+        /// Clicks a button, after the first action if one is given.
         /// </summary>
         private static Action<Form> Clicking(string button, Action<Form> first = null)
         {
             return f =>
             {
                 first?.Invoke(f);
-                f.BeginInvoke((Action)(() => Modal.Find<Button>(f, button).PerformClick()));
+                Modal.Find<Button>(f, button).PerformClick();
             };
         }
 

@@ -83,10 +83,8 @@ namespace FenroRix.Tests
         public void ClientMatterCode_RefusesAnEmptyCode_ThenAcceptsOne()
         {
             ClientMatterCode dialog = new ClientMatterCode();
-            // The first OK is posted so that the refusal's message box opens after the answering
-            // tick has returned, when Modal can answer it.
             using (Modal modal = new Modal(
-                (Action<Form>)(f => f.BeginInvoke((Action)(() => Click(f, "buttonOk")))),
+                (Action<Form>)(f => Click(f, "buttonOk")),
                 "OK",
                 (Action<Form>)(f => { Type(f, "textBoxClientMatterCode", "CM-77"); Click(f, "buttonOk"); })))
             {

@@ -16,6 +16,7 @@ namespace FenroRix.Tests
         private readonly Timer timer = new Timer();
         private readonly Queue<object> answers;
         public readonly List<string> Seen = new List<string>();
+        private bool answerWaiting;
 
         public Modal(params object[] answers)
         {
@@ -28,7 +29,7 @@ namespace FenroRix.Tests
         private void Tick(object sender, EventArgs e)
         {
             Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (dialog == null)
+            if (dialog == null || answerWaiting)
             {
                 return;
             }
@@ -38,19 +39,29 @@ namespace FenroRix.Tests
             Seen.Add(string.Join("|", texts.Concat(new[] { dialog.Text, message == null ? "" : (string)message.GetValue(dialog) })));
             object answer = answers.Count > 0 ? answers.Dequeue() : "OK";
             Action<Form> action = answer as Action<Form>;
+            if (action == null)
+            {
+                Button button = AllControls(dialog).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == (string)answer);
+                if (button == null)
+                {
+                    // Thrown here, the error would stop Mono's timer and leave the dialog open.
+                    Seen.Add("No button " + answer);
+                    action = f => f.Close();
+                }
+                else
+                {
+                    action = f => button.PerformClick();
+                }
+            }
             // Answers are posted: Mono fires no tick while one runs, so a dialog that an answer
-            // opens could not be answered from inside this tick.
-            if (action != null)
+            // opens could not be answered from inside this tick. Until the answer runs, later
+            // ticks leave the dialog alone.
+            answerWaiting = true;
+            dialog.BeginInvoke((MethodInvoker)(() =>
             {
-                dialog.BeginInvoke((MethodInvoker)(() => action(dialog)));
-                return;
-            }
-            Button button = AllControls(dialog).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == (string)answer);
-            if (button == null)
-            {
-                throw new InvalidOperationException("No button " + answer + " on " + Seen.Last());
-            }
-            dialog.BeginInvoke((MethodInvoker)(() => button.PerformClick()));
+                answerWaiting = false;
+                action(dialog);
+            }));
         }
 
         public static IEnumerable<Control> AllControls(Control parent)
