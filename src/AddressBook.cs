@@ -53,7 +53,7 @@ namespace FenroRix
 
         /// <summary>
         /// Binds afresh, so that the grid shows rows added to the table meanwhile (the import), and
-        /// saves each row the table gains or changes.
+        /// saves each row the table gains, changes or deletes.
         /// </summary>
         public void BindAddressBook()
         {
@@ -61,6 +61,8 @@ namespace FenroRix
             dataGridViewAddressBook.DataSource = addressBookData;
             addressBookData.RowChanged -= addressBookData_RowChanged;
             addressBookData.RowChanged += addressBookData_RowChanged;
+            addressBookData.RowDeleted -= addressBookData_RowDeleted;
+            addressBookData.RowDeleted += addressBookData_RowDeleted;
         }
 
         public void GetRowValues(int rowIndex, out string name, out string company, out string faxNumber)
@@ -144,14 +146,18 @@ namespace FenroRix
             presenter.RowsAdded();
         }
 
-        private void dataGridViewAddressBook_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
+        /// <summary>
+        /// The grid's RowsRemoved comes before the row has left the table (and Mono's grid raises
+        /// no UserDeletedRow), so the removal is saved once the table has deleted the row.
+        /// </summary>
+        private void addressBookData_RowDeleted(object sender, DataRowChangeEventArgs e)
         {
             presenter.RowsRemoved();
         }
 
         /// <summary>
-        /// A row typed or edited in the grid reaches the table only when the user leaves it, after
-        /// the grid's own events (and Mono raises no RowsAdded for a bound grid): it is saved then.
+        /// A row edited in place reaches the table only when the user leaves it, after the grid's
+        /// own events (and Mono raises no RowsAdded for a bound grid): it is saved then.
         /// </summary>
         private void addressBookData_RowChanged(object sender, DataRowChangeEventArgs e)
         {
@@ -161,6 +167,7 @@ namespace FenroRix
         private void AddressBook_FormClosed(object sender, FormClosedEventArgs e)
         {
             addressBookData.RowChanged -= addressBookData_RowChanged;
+            addressBookData.RowDeleted -= addressBookData_RowDeleted;
         }
 
         /// <summary>
@@ -189,6 +196,9 @@ namespace FenroRix
             ((ISupportInitialize)dataGridViewAddressBook).BeginInit();
             SuspendLayout();
 
+            // Mono's grid fails on a typed new row (OnUserAddedRow): contacts are added by the
+            // Send Fax dialog and by the import.
+            dataGridViewAddressBook.AllowUserToAddRows = false;
             dataGridViewAddressBook.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             dataGridViewAddressBook.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             dataGridViewAddressBook.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
@@ -199,7 +209,6 @@ namespace FenroRix
             dataGridViewAddressBook.Size = new Size(460, 260);
             dataGridViewAddressBook.TabIndex = 0;
             dataGridViewAddressBook.RowsAdded += new DataGridViewRowsAddedEventHandler(dataGridViewAddressBook_RowsAdded);
-            dataGridViewAddressBook.RowsRemoved += new DataGridViewRowsRemovedEventHandler(dataGridViewAddressBook_RowsRemoved);
             dataGridViewAddressBook.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(dataGridViewAddressBook_DataBindingComplete);
 
             buttonSelect.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;

@@ -112,12 +112,27 @@ namespace FenroRix.Tests
         public void RemovedAndEditedContactsAreSaved()
         {
             UseBook(Support, Ann, Bob);
+            int shownRows = 0;
             using (new Modal(Clicking("buttonCancel", f =>
             {
-                // As the user does: Delete on a selected row, then an edit, then another row.
+                // As the user does: Delete on a selected row, and nothing after it.
                 DataGridView grid = Modal.Find<DataGridView>(f, "dataGridViewAddressBook");
+                shownRows = grid.Rows.Count;
                 grid.Rows[0].Selected = true;
                 typeof(DataGridView).GetMethod("ProcessDeleteKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { Keys.Delete });
+            })))
+            {
+                new AddressBook().ShowDialog();
+            }
+            // The grid offers no new row to type into.
+            Assert.Equal(3, shownRows);
+            Properties.Settings.Default.Reload();
+            Assert.Equal(new[] { Ann, Bob }, Rows(ConfigSettings.AddressBook));
+
+            using (new Modal(Clicking("buttonCancel", f =>
+            {
+                // An edit in place, then another row.
+                DataGridView grid = Modal.Find<DataGridView>(f, "dataGridViewAddressBook");
                 grid.CurrentCell = grid.Rows[0].Cells["Company"];
                 grid.BeginEdit(true);
                 grid.EditingControl.Text = "Lee Dental Care";
