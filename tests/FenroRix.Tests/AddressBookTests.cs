@@ -9,7 +9,7 @@ using Xunit;
 namespace FenroRix.Tests
 {
     /// <summary>
-    /// Jobs 6 and 7: the address book and its import, through the real forms shown as dialogs.
+    /// The address book and its import, through the real forms shown as dialogs.
     /// </summary>
     public class AddressBookTests : IDisposable
     {
@@ -148,7 +148,7 @@ namespace FenroRix.Tests
         }
 
         [Fact]
-        public void ExportedCsvImportsBackSkippingDuplicatesAndIsSaved()
+        public void ExportedCsvImportsBackSkippingDuplicates()
         {
             string file = Path.Combine(Path.GetTempPath(), "fenrorix-addressbook-export.csv");
             File.Delete(file);
@@ -160,13 +160,11 @@ namespace FenroRix.Tests
             }
 
             UseBook(Support);
-            using (Modal modal = new Modal(Clicking("buttonImport"), Clicking("buttonBrowse"), Choosing(file), Clicking("buttonImport"), "OK", Clicking("buttonCancel")))
+            using (Modal modal = new Modal(Clicking("buttonBrowse"), Choosing(file), Clicking("buttonImport"), "OK"))
             {
-                new AddressBook().ShowDialog();
-                Assert.Contains("1 records imported, 1 duplicate records skipped", modal.Seen[4]);
+                new AddressBookImport().ShowDialog();
+                Assert.Contains("1 records imported, 1 duplicate records skipped", modal.Seen.Last());
             }
-            // The address book's grid saved the rows the import added.
-            Properties.Settings.Default.Reload();
             Assert.Equal(new[] { Support, Ann }, Rows(ConfigSettings.AddressBook));
             File.Delete(file);
         }

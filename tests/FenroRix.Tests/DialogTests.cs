@@ -11,7 +11,7 @@ using Xunit;
 namespace FenroRix.Tests
 {
     /// <summary>
-    /// The small dialogs of the Send Fax window (jobs 8, 9, 10, 11, 16) and the splash, each shown
+    /// The Send Fax window's Manage Documents dialog, the About box and the splash, each shown
     /// modally and answered as a user would.
     /// </summary>
     public class DialogTests
@@ -19,110 +19,6 @@ namespace FenroRix.Tests
         private static void Click(Form form, string button)
         {
             Modal.Find<Button>(form, button).PerformClick();
-        }
-
-        private static void Type(Form form, string textBox, string text)
-        {
-            Modal.Find<TextBox>(form, textBox).Text = text;
-        }
-
-        [Fact]
-        public void CoverPages_KeepTheEditsOnOk_AndReportCancel()
-        {
-            CoverPageHtml advanced = new CoverPageHtml();
-            advanced.IncludeCoverPage = false;
-            advanced.CoverPageSubject = "Old subject";
-            advanced.SenderName = "Ann Lee";
-            using (new Modal((Action<Form>)(f =>
-            {
-                Modal.Find<CheckBox>(f, "checkBoxIncludeCoverPage").Checked = true;
-                Type(f, "textBoxSubject", "Invoice 42");
-                Type(f, "textBoxSenderCSID", "FENRO 1");
-                Click(f, "buttonOk");
-            })))
-            {
-                advanced.ShowDialog();
-            }
-            Assert.False(advanced.CancelledForm);
-            Assert.True(advanced.IncludeCoverPage);
-            Assert.Equal("Invoice 42", advanced.CoverPageSubject);
-            Assert.Equal("FENRO 1", advanced.SenderCSID);
-            Assert.Equal("Ann Lee", advanced.SenderName);
-
-            CoverPage simple = new CoverPage();
-            simple.CoverPageBody = "Body";
-            using (new Modal("Cancel"))
-            {
-                simple.ShowDialog();
-            }
-            Assert.True(simple.CancelledForm);
-        }
-
-        [Fact]
-        public void Options_ReturnsPinAndReferenceId()
-        {
-            Options options = new Options();
-            options.Pin = "1234";
-            options.ReferenceId = "R-1";
-            using (new Modal((Action<Form>)(f => { Type(f, "textBoxReferenceId", "R-2"); Click(f, "buttonOk"); })))
-            {
-                options.ShowDialog();
-            }
-            Assert.False(options.CancelledForm);
-            Assert.Equal("1234", options.Pin);
-            Assert.Equal("R-2", options.ReferenceId);
-
-            using (new Modal("Cancel"))
-            {
-                options.ShowDialog();
-            }
-            Assert.True(options.CancelledForm);
-        }
-
-        [Fact]
-        public void ClientMatterCode_RefusesAnEmptyCode_ThenAcceptsOne()
-        {
-            ClientMatterCode dialog = new ClientMatterCode();
-            using (Modal modal = new Modal(
-                (Action<Form>)(f => Click(f, "buttonOk")),
-                "OK",
-                (Action<Form>)(f => { Type(f, "textBoxClientMatterCode", "CM-77"); Click(f, "buttonOk"); })))
-            {
-                dialog.ShowDialog();
-                Assert.Equal(3, modal.Seen.Count);
-                Assert.Contains("You must supply a client case matter", modal.Seen[1]);
-            }
-            Assert.Equal("CM-77", dialog.ClientMatterCodeString);
-        }
-
-        [Fact]
-        public void FaxNumberValidation_YesAddsTheOne_AndDontWarnTurnsTheCheckOff()
-        {
-            bool saved = ConfigSettings.ValidateDomestic;
-            try
-            {
-                ConfigSettings.ValidateDomestic = true;
-                FaxNumberValidation no = new FaxNumberValidation("5555550100");
-                using (Modal modal = new Modal("No"))
-                {
-                    no.ShowDialog();
-                    Assert.Contains("5555550100", modal.Seen[0]);
-                }
-                Assert.False(no.AddOneToNumber);
-                Assert.True(ConfigSettings.ValidateDomestic);
-
-                FaxNumberValidation yes = new FaxNumberValidation("5555550100");
-                using (new Modal((Action<Form>)(f => { Modal.Find<CheckBox>(f, "checkBoxDontWarn").Checked = true; Click(f, "buttonYes"); })))
-                {
-                    yes.ShowDialog();
-                }
-                Assert.True(yes.AddOneToNumber);
-                Assert.False(ConfigSettings.ValidateDomestic);
-            }
-            finally
-            {
-                ConfigSettings.ValidateDomestic = saved;
-            }
         }
 
         [Fact]

@@ -43,14 +43,15 @@ namespace FenroRix.Tests
         }
 
         /// <summary>
-        /// A GRP job for one recipient: job.grp and its per-recipient file job0001.txt.
+        /// A GRP job for one recipient: Job.GRP and its per-recipient file Job0001.TXT, named in
+        /// other case than the lower-cased name that ParseRecipient asks for, as a printer may.
         /// </summary>
         internal static string PrintGroup(string folder, string imageFile, string faxNumber)
         {
-            string grp = Path.Combine(folder, "job.grp");
+            string grp = Path.Combine(folder, "Job.GRP");
             File.WriteAllText(grp, "[Blice Printer]\r\nDoc Name=Letter\r\nRecipients In Document=1\r\n" +
                 (imageFile == null ? "" : "[Print Page Appended]\r\nImage File Name=" + imageFile + "\r\n"));
-            File.WriteAllText(Path.Combine(folder, "job0001.txt"), "[RecipientData]\r\nTokens=%{RecptName:Ann Lee}%{Company:Acme}%{FaxNumber:" + faxNumber + "}\r\n" +
+            File.WriteAllText(Path.Combine(folder, "Job0001.TXT"), "[RecipientData]\r\nTokens=%{RecptName:Ann Lee}%{Company:Acme}%{FaxNumber:" + faxNumber + "}\r\n" +
                 "Recipient First Page=1\r\nRecipient Last Page=1\r\n");
             return grp;
         }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using DropFolderFaxBL;
 using FenroRix.Properties;
 using Microsoft.Win32;
 using Xunit;
@@ -59,13 +60,18 @@ namespace FenroRix.Tests
         [Theory]
         [InlineData("emailclient", "Dialog: yes")]
         [InlineData("emapi", "Profile: Fax Profile")]
-        public void EmailTransportsSendOneMailPerRecipientWithThePrintedFile(string transport, string sentAs)
+        public void EmailTransportsSendOneMailPerRecipientWithThePrintedFileAndTheOptions(string transport, string sentAs)
         {
             ConfigSettings.TransportType = transport;
             ConfigSettings.MAPIProfile = "Fax Profile";
             string tiff = SendFaxTests.PrintTiff(folder, "page.tif");
             using (SendFax form = new SendFax())
-            using (new Modal((Action<Form>)(cover =>
+            using (new Modal((Action<Form>)(options =>
+            {
+                Modal.Find<TextBox>(options, "textBoxPin").Text = "2468";
+                Modal.Find<TextBox>(options, "textBoxReferenceId").Text = "REF-7";
+                Modal.Find<Button>(options, "buttonOk").PerformClick();
+            }), (Action<Form>)(cover =>
             {
                 Modal.Find<CheckBox>(cover, "checkBoxIncludeCoverPage").Checked = true;
                 Modal.Find<TextBox>(cover, "textBoxSubject").Text = "Quarterly figures";
@@ -77,6 +83,7 @@ namespace FenroRix.Tests
                 SendFaxTests.Deliver(form, "1", "1", tiff);
                 AddRecipient(form, "Ann Lee", "15555550101");
                 AddRecipient(form, "Bob Roe", "15555550102");
+                Modal.Find<Button>(form, "buttonOptions").PerformClick();
                 Modal.Find<Button>(form, "buttonCoverPage").PerformClick();
                 Modal.Find<Button>(form, "buttonSend").PerformClick();
                 Assert.False(form.Visible);
@@ -88,6 +95,8 @@ namespace FenroRix.Tests
                 Assert.All(mails, m => Assert.Contains(sentAs, m, StringComparison.OrdinalIgnoreCase));
                 Assert.All(mails, m => Assert.Contains("Subject: Quarterly figures", m));
                 Assert.All(mails, m => Assert.Contains("Two pages follow.", m));
+                Assert.All(mails, m => Assert.Contains("PIN: 2468", m));
+                Assert.All(mails, m => Assert.Contains("Reference Id: REF-7", m));
                 Assert.All(Directory.GetDirectories(outbox), mail => Assert.True(File.Exists(Path.Combine(mail, "page.tif"))));
             }
             for (int i = 0; i < 50 && File.Exists(tiff); i++)
@@ -95,6 +104,17 @@ namespace FenroRix.Tests
                 Thread.Sleep(100);
             }
             Assert.False(File.Exists(tiff));
+        }
+
+        [Fact]
+        public void ExtendedEmailWithAnUnknownProfileFailsWithTheLoginFailureAndNoMail()
+        {
+            IMessage message = MessageFactory.GetMessageInstance(MessageType.EMapiMessage);
+            message.ServiceLocation = "No Such Profile";
+            message.FaxNumber = "15555550100";
+            Assert.False(message.Send());
+            Assert.Contains("MAPI_E_LOGIN_FAILURE", message.LastError);
+            Assert.False(Directory.Exists(outbox));
         }
 
         [Fact]
@@ -159,17 +179,15 @@ namespace FenroRix.Tests
                     Thread.Sleep(100);
                     merge = Application.OpenForms.OfType<SendMerge>().FirstOrDefault();
                 }
-                string[] status = null;
-                for (int i = 0; i < 100 && (status == null || !status.Any(s => s.StartsWith("Merging failed"))); i++)
+                string[] status = new string[0];
+                for (int i = 0; i < 100 && status.Length < 2; i++)
                 {
                     Thread.Sleep(100);
                     status = (string[])merge.Invoke((Func<string[]>)(() => Modal.Find<ListBox>(merge, "listBoxSendStatus").Items.Cast<string>().ToArray()));
                 }
                 merge.Invoke((MethodInvoker)(() => merge.Close()));
-                // libgdiplus cannot append TIFF pages (SaveAdd), so the first recipient's split fails here.
                 Assert.Equal("Initializing 2 recipients, with " + grp, status[0]);
                 Assert.Equal("Processing fax to: 15555550100", status[1]);
-                Assert.StartsWith("Merging failed", status[2]);
             }
         }
     }

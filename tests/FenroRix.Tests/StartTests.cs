@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Configuration.Install;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -60,6 +62,28 @@ namespace FenroRix.Tests
             // Mono's registry keeps key names in lower case.
             Assert.Equal(new[] { "home", "work" }, listed.OrderBy(p => p));
             Assert.Equal("work", ConfigSettings.MAPIProfile);
+        }
+
+        [Fact]
+        public void ASecondStartFindsTheMarkedSendFaxWindowAndExits()
+        {
+            using (SendFax form = new SendFax())
+            {
+                // Loading marks the window with the property that Program.Main's check looks for.
+                form.Show();
+                ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FenroRix.exe") + "\"");
+                start.UseShellExecute = false;
+                using (Process second = Process.Start(start))
+                {
+                    bool exited = second.WaitForExit(60000);
+                    if (!exited)
+                    {
+                        second.Kill();
+                    }
+                    Assert.True(exited, "the second instance kept running");
+                    Assert.Equal(0, second.ExitCode);
+                }
+            }
         }
 
         [Fact]

@@ -15,7 +15,7 @@ using Xunit;
 namespace FenroRix.Tests
 {
     /// <summary>
-    /// Job 15 and Preferences' Validate (job 12) against the fax web service stand-in.
+    /// Sending through the fax web service, and Preferences' Validate, against its stand-in.
     /// </summary>
     public class WebServiceTests : IDisposable
     {
@@ -60,29 +60,6 @@ namespace FenroRix.Tests
                 service.WaitForExit();
             }
             Directory.Delete(folder, true);
-        }
-
-        private WebServiceMessage NewMessage(string password, string file)
-        {
-            // Filled as SendFaxPresenter.SendFax fills a web service message.
-            IMessage message = MessageFactory.GetMessageInstance(MessageType.WebServiceMessage);
-            message.RecipientName = "Ann Reader";
-            message.RecipientCompany = "Reader Ltd";
-            message.FaxNumber = "15555550123";
-            message.ServiceUserName = "faxuser";
-            message.ServicePassword = password;
-            message.ServiceLocation = url;
-            message.TestModeEnabled = true;
-            ((WebServiceMessage)message).IncludeDeliveredImage = true;
-            message.CoverName = "Cover:Standard";
-            message.CoverSubject = "Quarterly figures";
-            message.SenderName = "Sam Sender";
-            message.SenderCSID = "FENRO";
-            if (file != null)
-            {
-                message.FileList.Add(file);
-            }
-            return (WebServiceMessage)message;
         }
 
         private static XElement StoredFax(string job)
@@ -183,7 +160,10 @@ namespace FenroRix.Tests
         [Fact]
         public void UnreachableServiceGivesTheExceptionMessage()
         {
-            WebServiceMessage message = NewMessage("s3cret", null);
+            WebServiceMessage message = (WebServiceMessage)MessageFactory.GetMessageInstance(MessageType.WebServiceMessage);
+            message.ServiceUserName = "faxuser";
+            message.ServicePassword = "s3cret";
+            message.ServiceLocation = url;
             service.Kill();
             service.WaitForExit();
 
