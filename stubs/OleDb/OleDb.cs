@@ -3,7 +3,7 @@
 // reads the files through the ExcelDataReader package: the text driver (".csv"/".txt", the data
 // source is the folder and the table is the file name) and Excel workbooks (".xls", ".xlsx", the
 // table is the worksheet name as Jet gives it, "Sheet1$"). It understands only the SQL those
-// readers send: "select [top N] * from [table]". Every value comes back as text.
+// readers send: "select * from [table]", with a header row. Every value comes back as text.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
@@ -51,14 +51,6 @@ namespace System.Data.OleDb
         internal bool IsText
         {
             get { return ExtendedProperties.StartsWith("Text", StringComparison.OrdinalIgnoreCase); }
-        }
-
-        /// <summary>
-        /// HDR=No numbers the columns F1, F2, ...; otherwise the first row names them.
-        /// </summary>
-        internal bool FirstRowIsHeader
-        {
-            get { return !Regex.IsMatch(ExtendedProperties, @"HDR\s*=\s*No", RegexOptions.IgnoreCase); }
         }
 
         private string ExtendedProperties
@@ -130,13 +122,12 @@ namespace System.Data.OleDb
 
         public IDataReader ExecuteReader(CommandBehavior behavior)
         {
-            Match query = Regex.Match(CommandText, @"^\s*select\s+(?:top\s+(\d+)\s+)?\*\s+from\s+\[([^\]]+)\]\s*$", RegexOptions.IgnoreCase);
+            Match query = Regex.Match(CommandText, @"^\s*select\s+\*\s+from\s+\[([^\]]+)\]\s*$", RegexOptions.IgnoreCase);
             if (!query.Success)
             {
                 throw new NotSupportedException("The OLE DB stand-in does not understand: " + CommandText);
             }
-            int top = query.Groups[1].Success ? int.Parse(query.Groups[1].Value) : int.MaxValue;
-            string table = query.Groups[2].Value;
+            string table = query.Groups[1].Value;
 
             List<string[]> rows = new List<string[]>();
             string path = Connection.IsText ? Path.Combine(Connection.DataSource, table) : Connection.DataSource;
@@ -165,10 +156,10 @@ namespace System.Data.OleDb
             int columns = rows.Count == 0 ? 0 : rows.Max(r => r.Length);
             for (int i = 0; i < columns; i++)
             {
-                string header = Connection.FirstRowIsHeader && rows[0].Length > i ? rows[0][i] : null;
-                result.Columns.Add(header ?? "F" + (i + 1));
+                // The first row names the columns (HDR=Yes).
+                result.Columns.Add(rows[0].Length > i ? rows[0][i] : null);
             }
-            foreach (string[] texts in rows.Skip(Connection.FirstRowIsHeader ? 1 : 0).Take(top))
+            foreach (string[] texts in rows.Skip(1))
             {
                 result.Rows.Add(texts.Select(t => t ?? (object)DBNull.Value).ToArray());
             }

@@ -12,8 +12,8 @@
  *   sections and keys match in any case, and so do file names, as on Windows.
  * MAPI32: MAPILogon, MAPISendMail, MAPILogoff. Mail profiles are the keys under the profile
  *   locations of Mono's registry (HKCU). Each mail goes into its own folder in the outbox
- *   ($MAPI_OUTBOX, default $HOME/MapiOutbox): mail.txt (To/Cc/Bcc, Subject, Profile when sent in
- *   a session, Dialog, Attachment lines, a blank line, the body) and a copy of each attachment.
+ *   ($MAPI_OUTBOX, default $HOME/MapiOutbox): mail.txt (To, Subject, Profile when sent in a
+ *   session, Dialog, Attachment lines, a blank line, the body) and a copy of each attachment.
  */
 #define _GNU_SOURCE
 #include <dirent.h>
@@ -96,7 +96,8 @@ static char *find_path(const char *path)
 {
     if (access(path, F_OK) == 0) return strdup(path);
     char *rest = strdup(path), *save = NULL;
-    char *found = malloc(strlen(path) + 2);
+    /* A relative path becomes "." and "/" before each part: at most two more bytes, and the NUL. */
+    char *found = malloc(strlen(path) + 3);
     strcpy(found, path[0] == '/' ? "" : ".");
     for (char *part = strtok_r(rest, "/", &save); part; part = strtok_r(NULL, "/", &save)) {
         DIR *dir = opendir(found[0] ? found : "/");
@@ -137,26 +138,10 @@ static WCHAR *read_ini(const WCHAR *file, size_t *len)
     return text;
 }
 
-/* Appends one name to a double-NUL list in out; returns 0 once the list is full. */
-static int add_to_list(WCHAR *out, ULONG size, ULONG *used, const WCHAR *s, size_t n)
-{
-    if (*used + n + 2 <= size) {
-        memcpy(out + *used, s, n * sizeof(WCHAR));
-        *used += n;
-        out[(*used)++] = 0;
-        return 1;
-    }
-    /* As Windows does, what fits of the name is kept and the list ends at the buffer's end. */
-    if (size >= 2 && *used < size - 2) memcpy(out + *used, s, (size - 2 - *used) * sizeof(WCHAR));
-    *used = size >= 2 ? size - 2 : 0;
-    return 0;
-}
-
 /*
  * The value of key in section, or default when either is missing (trailing blanks of the default
- * are dropped, values lose one pair of enclosing quotes). With a NULL key it lists the section's
- * keys, with a NULL section every section, as NUL-separated names ending in a double NUL.
- * Returns the characters written, not counting the final NUL(s).
+ * are dropped, values lose one pair of enclosing quotes). Returns the characters written, not
+ * counting the final NUL.
  */
 ULONG GetPrivateProfileStringW(const WCHAR *section, const WCHAR *key, const WCHAR *def,
                                WCHAR *out, ULONG size, const WCHAR *file)
@@ -164,11 +149,10 @@ ULONG GetPrivateProfileStringW(const WCHAR *section, const WCHAR *key, const WCH
     if (!out || size == 0) return 0;
     size_t len = 0;
     WCHAR *text = file ? read_ini(file, &len) : NULL;
-    int list = !section || !key, in_section = 0, more = 1;
-    ULONG used = 0;
+    int in_section = 0;
     const WCHAR *value = NULL;
     size_t value_len = 0;
-    for (size_t i = 0; text && i < len && more && !value;) {
+    for (size_t i = 0; text && i < len && !value;) {
         size_t start = i, end;
         while (i < len && text[i] != '\n') i++;
         end = i++;
@@ -177,16 +161,14 @@ ULONG GetPrivateProfileStringW(const WCHAR *section, const WCHAR *key, const WCH
         if (start < end && text[start] == '[') {
             size_t close = start;
             while (close < end && text[close] != ']') close++;
-            if (!section) more = add_to_list(out, size, &used, text + start + 1, close - start - 1);
-            else in_section = wmatch(text + start + 1, close - start - 1, section);
+            in_section = wmatch(text + start + 1, close - start - 1, section);
             continue;
         }
-        if (!section || !in_section || start == end || text[start] == ';') continue;
+        if (!in_section || start == end || text[start] == ';') continue;
         size_t eq = start;
         while (eq < end && text[eq] != '=') eq++;
         size_t key_end = eq;
         while (key_end > start && is_space(text[key_end - 1])) key_end--;
-        if (!key) { more = add_to_list(out, size, &used, text + start, key_end - start); continue; }
         if (eq == end || !wmatch(text + start, key_end - start, key)) continue;
         value = text + eq + 1;
         while (value < text + end && is_space(*value)) value++;
@@ -195,12 +177,6 @@ ULONG GetPrivateProfileStringW(const WCHAR *section, const WCHAR *key, const WCH
             value++;
             value_len -= 2;
         }
-    }
-    if (list) {
-        out[used] = 0;
-        if (!more && size >= 2) out[used + 1] = 0;
-        free(text);
-        return used;
     }
     if (!value) {
         value = def;
@@ -322,14 +298,9 @@ BOOL EnumChildWindows(void *parent, WNDENUMPROC proc, intptr_t lparam)
 #define SUCCESS_SUCCESS 0
 #define MAPI_E_FAILURE 2
 #define MAPI_E_LOGIN_FAILURE 3
-#define MAPI_E_TOO_MANY_SESSIONS 8
 #define MAPI_E_ATTACHMENT_NOT_FOUND 11
 #define MAPI_E_ATTACHMENT_OPEN_FAILURE 12
 #define MAPI_E_ATTACHMENT_WRITE_FAILURE 13
-#define MAPI_E_UNKNOWN_RECIPIENT 14
-#define MAPI_E_BAD_RECIPTYPE 15
-#define MAPI_E_INVALID_MESSAGE 17
-#define MAPI_E_INVALID_SESSION 19
 #define MAPI_LOGON_UI 0x1
 #define MAPI_DIALOG 0x8
 
@@ -357,8 +328,6 @@ typedef struct {
     MapiFileDesc *lpFiles;
 } MapiMessage;
 
-#define MAX_SESSIONS 16
-static struct { int used; char *profile; } sessions[MAX_SESSIONS]; /* profile NULL: the default */
 static pthread_mutex_t mapi_lock = PTHREAD_MUTEX_INITIALIZER;
 
 static const char *profile_locations[] = {
@@ -395,30 +364,16 @@ ULONG MAPILogon(ULONG_PTR ui, const char *profile, const char *password, ULONG f
     /* Without a name it is the default profile; with the logon UI the user could create one. */
     if (named ? !profile_exists(profile) : !(flags & MAPI_LOGON_UI) && !profile_exists(NULL))
         return MAPI_E_LOGIN_FAILURE;
-    pthread_mutex_lock(&mapi_lock);
-    int i = 0;
-    while (i < MAX_SESSIONS && sessions[i].used) i++;
-    if (i < MAX_SESSIONS) {
-        sessions[i].used = 1;
-        sessions[i].profile = named ? strdup(profile) : NULL;
-        *session = i + 1;
-    }
-    pthread_mutex_unlock(&mapi_lock);
-    return i < MAX_SESSIONS ? SUCCESS_SUCCESS : MAPI_E_TOO_MANY_SESSIONS;
+    /* The session handle is the logged-on profile's name, for MAPISendMail's Profile line. */
+    *session = (ULONG_PTR)strdup(named ? profile : "(default)");
+    return SUCCESS_SUCCESS;
 }
 
 ULONG MAPILogoff(ULONG_PTR session, ULONG_PTR ui, ULONG flags, ULONG reserved)
 {
     (void)ui; (void)flags; (void)reserved;
-    ULONG result = MAPI_E_INVALID_SESSION;
-    pthread_mutex_lock(&mapi_lock);
-    if (session >= 1 && session <= MAX_SESSIONS && sessions[session - 1].used) {
-        sessions[session - 1].used = 0;
-        free(sessions[session - 1].profile);
-        result = SUCCESS_SUCCESS;
-    }
-    pthread_mutex_unlock(&mapi_lock);
-    return result;
+    free((char *)session);
+    return SUCCESS_SUCCESS;
 }
 
 static void make_folders(char *path)
@@ -450,46 +405,18 @@ static ULONG copy_file(const char *from, const char *to)
     return ok ? SUCCESS_SUCCESS : MAPI_E_ATTACHMENT_WRITE_FAILURE;
 }
 
-/* Removes a half-written mail folder with the files written into it so far. */
-static void remove_mail(const char *folder, const MapiMessage *msg, ULONG files)
-{
-    char path[4400];
-    for (ULONG i = 0; i < files; i++) {
-        snprintf(path, sizeof path, "%s/%s", folder, base_name(&msg->lpFiles[i]));
-        unlink(path);
-    }
-    snprintf(path, sizeof path, "%s/mail.txt", folder);
-    unlink(path);
-    rmdir(folder);
-}
-
 /* Without a session it logs on to the default profile for this mail alone. */
 ULONG MAPISendMail(ULONG_PTR session, ULONG_PTR ui, const MapiMessage *msg, ULONG flags, ULONG reserved)
 {
     (void)ui; (void)reserved;
-    static const char *classes[] = { "From", "To", "Cc", "Bcc" };
-    char *profile = NULL;
-    if (session) {
-        pthread_mutex_lock(&mapi_lock);
-        int valid = session <= MAX_SESSIONS && sessions[session - 1].used;
-        if (valid) profile = strdup(sessions[session - 1].profile ? sessions[session - 1].profile : "(default)");
-        pthread_mutex_unlock(&mapi_lock);
-        if (!valid) return MAPI_E_INVALID_SESSION;
-    } else if (!(flags & MAPI_LOGON_UI) && !profile_exists(NULL)) {
-        return MAPI_E_LOGIN_FAILURE;
-    }
+    const char *profile = (const char *)session;
+    if (!session && !(flags & MAPI_LOGON_UI) && !profile_exists(NULL)) return MAPI_E_LOGIN_FAILURE;
     ULONG result = SUCCESS_SUCCESS;
     struct stat st;
-    if (!msg) result = MAPI_E_INVALID_MESSAGE;
-    for (ULONG i = 0; !result && i < msg->nRecipCount; i++) {
-        const MapiRecipDesc *r = &msg->lpRecips[i];
-        if (r->ulRecipClass > 3) result = MAPI_E_BAD_RECIPTYPE;
-        else if (!r->lpszAddress || !*r->lpszAddress) result = MAPI_E_UNKNOWN_RECIPIENT;
-    }
     for (ULONG i = 0; !result && i < msg->nFileCount; i++)
         if (!msg->lpFiles[i].lpszPathName || stat(msg->lpFiles[i].lpszPathName, &st) != 0 || !S_ISREG(st.st_mode))
             result = MAPI_E_ATTACHMENT_NOT_FOUND;
-    if (result) { free(profile); return result; }
+    if (result) return result;
 
     const char *outbox = getenv("MAPI_OUTBOX"), *home = getenv("HOME");
     char root[4096], folder[4200], path[4400], stamp[32];
@@ -506,12 +433,11 @@ ULONG MAPISendMail(ULONG_PTR session, ULONG_PTR ui, const MapiMessage *msg, ULON
         pthread_mutex_unlock(&mapi_lock);
         snprintf(folder, sizeof folder, "%s/mail-%s-%ld-%u", root, stamp, (long)getpid(), n);
     } while ((made = mkdir(folder, 0755)) != 0 && errno == EEXIST);
-    if (made != 0) { free(profile); return MAPI_E_FAILURE; }
+    if (made != 0) return MAPI_E_FAILURE;
 
-    ULONG copied = 0;
-    for (; !result && copied < msg->nFileCount; copied++) {
-        snprintf(path, sizeof path, "%s/%s", folder, base_name(&msg->lpFiles[copied]));
-        result = copy_file(msg->lpFiles[copied].lpszPathName, path);
+    for (ULONG i = 0; !result && i < msg->nFileCount; i++) {
+        snprintf(path, sizeof path, "%s/%s", folder, base_name(&msg->lpFiles[i]));
+        result = copy_file(msg->lpFiles[i].lpszPathName, path);
     }
     FILE *mail = NULL;
     if (!result) {
@@ -522,11 +448,10 @@ ULONG MAPISendMail(ULONG_PTR session, ULONG_PTR ui, const MapiMessage *msg, ULON
     if (mail) {
         for (ULONG i = 0; i < msg->nRecipCount; i++) {
             const MapiRecipDesc *r = &msg->lpRecips[i];
-            /* An address may carry its type, as in "SMTP:someone@example.com". */
+            /* The program gives the address with its type: "SMTP:someone@example.com". */
             const char *address = r->lpszAddress, *colon = strchr(address, ':');
             if (colon && !memchr(address, '@', colon - address)) address = colon + 1;
-            if (r->lpszName && *r->lpszName) fprintf(mail, "%s: %s <%s>\n", classes[r->ulRecipClass], r->lpszName, address);
-            else fprintf(mail, "%s: %s\n", classes[r->ulRecipClass], address);
+            fprintf(mail, "To: %s <%s>\n", r->lpszName, address);
         }
         fprintf(mail, "Subject: %s\n", msg->lpszSubject ? msg->lpszSubject : "");
         if (profile) fprintf(mail, "Profile: %s\n", profile);
@@ -535,7 +460,5 @@ ULONG MAPISendMail(ULONG_PTR session, ULONG_PTR ui, const MapiMessage *msg, ULON
         fprintf(mail, "\n%s", msg->lpszNoteText ? msg->lpszNoteText : "");
         if (fclose(mail) != 0) result = MAPI_E_FAILURE;
     }
-    if (result) remove_mail(folder, msg, copied);
-    free(profile);
     return result;
 }
