@@ -89,7 +89,7 @@ namespace FenroRix
 
         public void ShowMessage(string message)
         {
-            MessageBox.Show(message, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(message, "INFORMATIONAL", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         public void ClearSelectedRows()

@@ -44,7 +44,7 @@ namespace FenroRix
 
         public void DisplayMessage(string message)
         {
-            MessageBox.Show(message, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(message, "INFORMATIONAL", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>

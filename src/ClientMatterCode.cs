@@ -34,7 +34,7 @@ namespace FenroRix
 
         public void ShowMessage( string message )
         {
-            MessageBox.Show( message, "Client/Matter Code", MessageBoxButtons.OK, MessageBoxIcon.Warning );
+            MessageBox.Show( message, "WARNING", MessageBoxButtons.OK, MessageBoxIcon.Warning );
         }
 
         private void buttonOk_Click( object sender, EventArgs e )

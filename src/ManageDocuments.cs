@@ -87,7 +87,7 @@ namespace FenroRix
 
         public void ShowMessage( string message )
         {
-            MessageBox.Show( message, "Manage Documents", MessageBoxButtons.OK, MessageBoxIcon.Information );
+            MessageBox.Show( message, "INFORMATIONAL", MessageBoxButtons.OK, MessageBoxIcon.Information );
         }
 
         private void ManageDocuments_Load( object sender, EventArgs e )
