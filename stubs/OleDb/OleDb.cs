@@ -156,8 +156,9 @@ namespace System.Data.OleDb
             int columns = rows.Count == 0 ? 0 : rows.Max(r => r.Length);
             for (int i = 0; i < columns; i++)
             {
-                // The first row names the columns (HDR=Yes).
-                result.Columns.Add(rows[0].Length > i ? rows[0][i] : null);
+                // The first row names the columns (HDR=Yes); as Jet does, a blank name becomes Fn.
+                string header = rows[0].Length > i ? rows[0][i] : null;
+                result.Columns.Add(header ?? "F" + (i + 1));
             }
             foreach (string[] texts in rows.Skip(1))
             {
