@@ -86,6 +86,7 @@ namespace FenroRix
             string headerLine = string.Format(lineFormat, "Name", "Company", "Fax Number");
             string line = string.Empty;
             byte[] fileText = null;
+            int written = 0;
             // FileMode.Create replaces any existing file at this path.
             using (FileStream fs = File.Open(FileName, FileMode.Create, FileAccess.Write))
             {
@@ -94,14 +95,21 @@ namespace FenroRix
                 fs.Write(fileText, 0, fileText.Length);
                 foreach (DataRow dr in dataTable.Rows)
                 {
-                    line = string.Format(lineFormat, dr["Name"], dr["Company"], dr["Fax Number"]);
+                    // A positive rows count stops after that many data rows.
+                    if (rows > 0 && written == rows)
+                    {
+                        break;
+                    }
+                    // A double quote inside a value is doubled, as CSV escapes it.
+                    line = string.Format(lineFormat, dr["Name"].ToString().Replace("\"", "\"\""), dr["Company"].ToString().Replace("\"", "\"\""), dr["Fax Number"].ToString().Replace("\"", "\"\""));
                     fileText = System.Text.Encoding.ASCII.GetBytes(line);
                     fs.Write(fileText, 0, fileText.Length);
+                    written++;
                 }
             }
 
             // This is the number of data rows, not counting the header line.
-            return dataTable.Rows.Count;
+            return written;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace FenroRix
                 if (!String.IsNullOrEmpty(view.ImportFile))
                 {
                     log.InfoFormat("Importing addresses from file: {0}",view.ImportFile);
-                    switch (Path.GetExtension(view.ImportFile))
+                    switch (Path.GetExtension(view.ImportFile).ToLower())
                     {
                         case ".xls":
                         case ".xlsx":

@@ -48,24 +48,28 @@ namespace FenroRix
                     if (String.IsNullOrEmpty(recipientName))
                     {
                         view.ShowMessage("Contact selected in row: " + index + " does not have a Name");
+                        view.RecipientsRequested.Rows.Clear();
                         return;
                     }
     
                     if (String.IsNullOrEmpty(faxNumber))
                     {
                         view.ShowMessage("Contact selected in row: " + index + " does not have a Fax Number");
+                        view.RecipientsRequested.Rows.Clear();
                         return;
                     }
                     
                     if (faxNumber.Length < 8 && !ConfigSettings.ValidateDomestic)
                     {
                         view.ShowMessage("Fax Number should be at least 8 digits or longer");
+                        view.RecipientsRequested.Rows.Clear();
                         return;
                     }
                     
                     if (faxNumber.StartsWith("1") && faxNumber.Length < 11)
                     {
                         view.ShowMessage("Domestic fax numbers must be 11 digits in length. Please correct fax number");
+                        view.RecipientsRequested.Rows.Clear();
                         return;
                     }
 

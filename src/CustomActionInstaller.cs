@@ -51,7 +51,7 @@ namespace FenroRix
             stateSaver.Add("DP_TargetDir", installDir);
             
             // Get Directory info where the logs will be deposited
-            installDir = installDir + "logs";
+            installDir = installDir + "\\logs";
             // The logs folder must already exist, or SetAccessControl throws.
             DirectoryInfo dirInfo = new DirectoryInfo(installDir);
             
@@ -78,12 +78,13 @@ namespace FenroRix
 
             // This is the folder Install saved. Commit runs only after every Install step has
             // succeeded.
-            string pathToExe = savedState["DP_TargetDir"] + "FenroRix.exe";
+            string pathToExe = savedState["DP_TargetDir"] + "\\FenroRix.exe";
             string regPath = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Print\Printers\FenroRix\PrinterDriverData";
             // CreateSubKey opens the key if it exists, so reinstalling overwrites the value.
             // Writing under LocalMachine needs administrator rights.
             RegistryKey key = Registry.LocalMachine.CreateSubKey(regPath);
             key.SetValue("FenroRixExe", pathToExe);
+            key.Close();
         }
         #endregion
 

@@ -110,9 +110,9 @@ namespace FenroRix
             // guessed type.
             string connStr = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + this.fileName + @";Extended Properties=""Excel 8.0;HDR=" + headerOption + @";IMEX=1;""";
 
-            // Only a lower-case ".xlsx" extension switches to the ACE 12.0 provider. Every other
-            // name, including ".XLSX", uses Jet with the Excel 8.0 format.
-            if(Path.GetExtension(this.fileName) == ".xlsx")
+            // An ".xlsx" extension, in any case, switches to the ACE 12.0 provider. Every other
+            // name uses Jet with the Excel 8.0 format.
+            if(Path.GetExtension(this.fileName).ToLower() == ".xlsx")
             {
                 connStr = @"Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + this.fileName + @";Extended Properties=""Excel 12.0;HDR=" + headerOption + @";IMEX=1;""";
             }
@@ -190,7 +190,7 @@ namespace FenroRix
             ValidateFile();
             string connStr = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + this.fileName + @";Extended Properties=Excel 8.0;";
 
-            if (Path.GetExtension(this.fileName) == ".xlsx")
+            if (Path.GetExtension(this.fileName).ToLower() == ".xlsx")
             {
                 connStr = @"Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + this.fileName + @";Extended Properties=""Excel 12.0;IMEX=1;""";
             }

@@ -16,7 +16,7 @@ namespace FenroRix
         void BindProfiles(string[] profileList);
         int ProfilesSelectedIndex { get; set; }
         string ProfilesSelectedText { get; }
-        int FindProfileIndex();
+        int FindProfileIndex(string profileName);
         bool PanelProfilesEnabled { get; set; }
         bool ValidateFaxNumber { get; set; }
         bool SendFaxCoverPage { get; set; }

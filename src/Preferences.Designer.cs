@@ -454,6 +454,7 @@ namespace FenroRix
             // 
             this.textBoxWebServicePassword.Location = new System.Drawing.Point(194, 29);
             this.textBoxWebServicePassword.Name = "textBoxWebServicePassword";
+            this.textBoxWebServicePassword.PasswordChar = '*';
             this.textBoxWebServicePassword.Size = new System.Drawing.Size(426, 20);
             this.textBoxWebServicePassword.TabIndex = 5;
             this.textBoxWebServicePassword.TextChanged += new System.EventHandler(this.textBoxWebServicePassword_TextChanged);

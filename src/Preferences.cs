@@ -395,12 +395,11 @@ namespace FenroRix
         
             
         /// <summary>
-        /// FindStringExact ignores case and returns -1 when ConfigSettings.MAPIProfile is not in
-        /// the bound list.
+        /// FindStringExact ignores case and returns -1 when profileName is not in the bound list.
         /// </summary>
-        public int FindProfileIndex()
+        public int FindProfileIndex(string profileName)
         {
-            return comboBoxProfiles.FindStringExact(ConfigSettings.MAPIProfile);
+            return comboBoxProfiles.FindStringExact(profileName);
         }
 
         public bool PanelNotificationEmailAddressEnabled
@@ -709,13 +708,15 @@ namespace FenroRix
         /// </summary>
         public void ShowSettingsExport()
         {
-            var saveFileDialog = new SaveFileDialog();
-            saveFileDialog.DefaultExt = "xml";
-            saveFileDialog.FileName = "Print2Fax Settings";
-            saveFileDialog.Filter = "XML | *.xml";
-            saveFileDialog.OverwritePrompt = true;
-            saveFileDialog.FileOk += saveFileDialog_FileOk;
-            saveFileDialog.ShowDialog();
+            using (var saveFileDialog = new SaveFileDialog())
+            {
+                saveFileDialog.DefaultExt = "xml";
+                saveFileDialog.FileName = "Print2Fax Settings";
+                saveFileDialog.Filter = "XML | *.xml";
+                saveFileDialog.OverwritePrompt = true;
+                saveFileDialog.FileOk += saveFileDialog_FileOk;
+                saveFileDialog.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -739,17 +740,19 @@ namespace FenroRix
         public void ShowSettingsImport()
         {
             // Open the File Dialog
-            var openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = "XML|*.xml";
+            using (var openFileDialog = new OpenFileDialog())
+            {
+                openFileDialog.Filter = "XML|*.xml";
 
-            // Cancel or closing the dialog returns without importing.
-            if (openFileDialog.ShowDialog() != DialogResult.OK)
-                return;
+                // Cancel or closing the dialog returns without importing.
+                if (openFileDialog.ShowDialog() != DialogResult.OK)
+                    return;
 
-            string filePath = openFileDialog.FileName;
+                string filePath = openFileDialog.FileName;
 
-            // Load the settings file
-            presenter.ImportSettings(filePath);
+                // Load the settings file
+                presenter.ImportSettings(filePath);
+            }
         }
     }
 }

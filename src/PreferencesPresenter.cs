@@ -19,6 +19,7 @@ namespace FenroRix
 	{
 		private static ILog log = LogManager.GetLogger("PreferencesPresenter");
 		private IPreferencesView view;
+		private string importedPassword;
 
 		public PreferencesPresenter(IPreferencesView view)
 		{
@@ -70,7 +71,7 @@ namespace FenroRix
 				{
 					// The profile index comes from the view, which does the lookup for the profile
 					// name.
-					int index = view.FindProfileIndex();
+					int index = view.FindProfileIndex(settings.MAPIProfile);
 					if (index != -1)
 						view.ProfilesSelectedIndex = index;
 				}
@@ -106,7 +107,8 @@ namespace FenroRix
 			if (!string.IsNullOrEmpty(settings.WebServicePassword))
 			{
 				// A non-empty stored password is shown only as a mask. SaveSettings treats any
-				// value containing "***" as unchanged, so this mask text must keep that substring.
+				// value containing "***" as unchanged (or as the imported password after an
+				// import), so this mask text must keep that substring.
 				view.WebServicePassword = "**********";
 			}
 
@@ -244,9 +246,14 @@ namespace FenroRix
 
 						// prvent storing of the password if it has been masked. Only want to store if it has changed. The Validate Credentials button
 						// is the only thing that locks down the credentials.
+						// A mask over an imported password stores the imported one.
 						if (!view.WebServicePassword.Contains("***"))
 						{
 							ConfigSettings.WebServicePassword = view.WebServicePassword;
+						}
+						else if (!string.IsNullOrEmpty(importedPassword))
+						{
+							ConfigSettings.WebServicePassword = Utils.Decrypt(importedPassword);
 						}
 
 						ConfigSettings.SenderCompany = view.SenderCompany;
@@ -582,6 +589,7 @@ namespace FenroRix
 					// set this to false after the form has been initially
 					// loaded
 					settings.ApplyButtonEnabled = true;
+					this.importedPassword = settings.WebServicePassword;
 					this.LoadSettings(settings);
 				}
 			}

@@ -25,7 +25,10 @@ namespace FenroRix
             if (profilesKey == null)
                 throw new Exception("Unable to load profiles registry");
 
-            return profilesKey.GetSubKeyNames();
+            using (profilesKey)
+            {
+                return profilesKey.GetSubKeyNames();
+            }
         }
     }
 }

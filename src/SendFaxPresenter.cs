@@ -204,7 +204,7 @@ namespace FenroRix
             try
             {
                 log.DebugFormat(">>> {0}", "CoverPage");
-                if (ConfigSettings.TransportType == "emapi" || ConfigSettings.TransportType == "webserviceclient")
+                if (ConfigSettings.TransportType.ToLower() == "emapi" || ConfigSettings.TransportType == "webserviceclient")
                 {
                     log.InfoFormat("Displaying advanced cover page view and populating the following settings - Cover Name: {0}, Cover Subject: {1}, Sender Company: {2}, Sender Name: {3}, Sender Fax: {4}, Sender Phone: {5}, Include Cover: {6}",
                        this.coverPageName, this.coverPageSubject, this.senderCompany, this.senderName, this.senderFax, this.senderPhone, this.includeCoverPage);
@@ -281,7 +281,7 @@ namespace FenroRix
                     view.ShowWarningMessageBox("No document printed. Please print the document you would like to fax.");
                     return;
                 }
-                else if (this.fileNames.Count < 1 && this.includeCoverPage && this.coverPageBody == null)
+                else if (this.fileNames.Count < 1 && this.includeCoverPage && String.IsNullOrEmpty(this.coverPageBody))
 				{
 				    if (ConfigSettings.TransportType == "webserviceclient")
                 {
@@ -304,11 +304,15 @@ namespace FenroRix
                     ValidateClientCaseMatter();
                 }  
 
-                // A non-empty entry box is added as a recipient row here; AddRecipient may still
-                // reject it and leave no row.
+                // A non-empty entry box is added as a recipient row here; a number that AddRecipient
+                // rejects stays in the box, and nothing is sent.
                 if (!(String.IsNullOrEmpty(view.RecipientFaxNumberToAdd)))
                 {
                     AddRecipient();
+                    if (!String.IsNullOrEmpty(view.RecipientFaxNumberToAdd))
+                    {
+                        return;
+                    }
                 }
                 else if (ConfigSettings.ValidateDomestic)
                 {
@@ -647,6 +651,12 @@ namespace FenroRix
                         log.InfoFormat("Adding 1 to contact fax number: {0}", faxNumber);
                         faxNumber = "1" + faxNumber;
                         view.RecipientFaxNumberToAdd = faxNumber;
+                        if (faxNumber.Length > 23)
+                        {
+                            log.Warn("Fax Number should not be greater than 23 digits");
+                            view.ShowWarningMessageBox("Fax Number should not be greater than 23 digits");
+                            return;
+                        }
                     }
                 }
 

@@ -153,40 +153,54 @@ namespace FenroRix
             Image pageImage = null;
             // Page numbers from the recipient file are 1-based, and frames are 0-based, hence
             // iFrame - 1.
-            while (iFrame <= parseRecipient.iLastPage)
+            try
             {
-                // select and copy the frame you want
-                MemoryStream ms = new MemoryStream();
-                img.SelectActiveFrame(dimension, iFrame - 1);
-                // Each frame is first re-encoded into memory as a standalone CCITT4 image before
-                // it is copied into the output file.
-                img.Save(ms, imageCodecInfo, encoderParametersPage1);
-                if (iFrame == parseRecipient.iFirstPage)
+                while (iFrame <= parseRecipient.iLastPage)
                 {
-                    // The first page becomes the multi-frame file that SaveAdd writes into. If
-                    // iFirstPage > iLastPage, no file is written but it is still added to the
-                    // message.
-                    pageImage = Image.FromStream(ms);
-                    // save the first page
-                    pageImage.Save(fileToSend, imageCodecInfo, encoderParametersPage1);
-                }
-                else
-                {
-                    Image rotatedImage = Image.FromStream(ms);
-                    // This relies on pageImage having been set by the first-page branch in an
-                    // earlier iteration.
-                    pageImage.SaveAdd(rotatedImage, encoderParametersPageX);
-                }
+                    // select and copy the frame you want
+                    MemoryStream ms = new MemoryStream();
+                    img.SelectActiveFrame(dimension, iFrame - 1);
+                    // Each frame is first re-encoded into memory as a standalone CCITT4 image before
+                    // it is copied into the output file.
+                    img.Save(ms, imageCodecInfo, encoderParametersPage1);
+                    if (iFrame == parseRecipient.iFirstPage)
+                    {
+                        // The first page becomes the multi-frame file that SaveAdd writes into. If
+                        // iFirstPage > iLastPage, no file is written but it is still added to the
+                        // message.
+                        pageImage = Image.FromStream(ms);
+                        // save the first page
+                        pageImage.Save(fileToSend, imageCodecInfo, encoderParametersPage1);
+                    }
+                    else
+                    {
+                        Image rotatedImage = Image.FromStream(ms);
+                        // This relies on pageImage having been set by the first-page branch in an
+                        // earlier iteration.
+                        pageImage.SaveAdd(rotatedImage, encoderParametersPageX);
+                        rotatedImage.Dispose();
+                        ms.Dispose();
+                    }
 
-                // flush after the last page
-                if (iFrame == parseRecipient.iLastPage)
+                    // flush after the last page
+                    if (iFrame == parseRecipient.iLastPage)
+                    {
+                        // The last page must both flush and dispose, so the TIFF file is complete and
+                        // released before Send reads it.
+                        pageImage.SaveAdd(encoderParametersPageLast);
+                        pageImage.Dispose();
+                    }
+                    iFrame++;
+                }
+            }
+            finally
+            {
+                // Released even when a frame fails, so neither image file stays open.
+                if (pageImage != null)
                 {
-                    // The last page must both flush and dispose, so the TIFF file is complete and
-                    // released before Send reads it.
-                    pageImage.SaveAdd(encoderParametersPageLast);
                     pageImage.Dispose();
                 }
-                iFrame++;
+                img.Dispose();
             }
             message.FileList.Add(fileToSend);
             if (!message.Send())

@@ -100,7 +100,12 @@ namespace FenroRix.Tests
         {
             UseBook(Support, "Cal Roe|Roe Ltd|1555012");
             AddressBook book = new AddressBook();
-            using (Modal modal = new Modal(Clicking("buttonSelect", f => Modal.Find<DataGridView>(f, "dataGridViewAddressBook").Rows[1].Selected = true), "OK", Clicking("buttonCancel")))
+            using (Modal modal = new Modal(Clicking("buttonSelect", f =>
+            {
+                DataGridView grid = Modal.Find<DataGridView>(f, "dataGridViewAddressBook");
+                grid.Rows[0].Selected = true;
+                grid.Rows[1].Selected = true;
+            }), "OK", Clicking("buttonCancel")))
             {
                 book.ShowDialog();
                 Assert.Contains("Domestic fax numbers must be 11 digits", modal.Seen[1]);

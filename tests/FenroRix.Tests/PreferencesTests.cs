@@ -4,12 +4,15 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using FenroRix.Properties;
+using Microsoft.Win32;
 using Xunit;
 
 namespace FenroRix.Tests
 {
     public class PreferencesTests : IDisposable
     {
+        private const string ProfilesKey = @"Software\Microsoft\Office\16.0\Outlook\Profiles";
+
         public PreferencesTests()
         {
             Settings.Default.Reset();
@@ -79,6 +82,7 @@ namespace FenroRix.Tests
                 Modal.Find<TextBox>(form, "textBoxWebServiceNotificationEmailAddress").Text = "fax@example.com";
                 Modal.Find<TextBox>(form, "textBoxWebServiceUsername").Text = "user";
                 Modal.Find<TextBox>(form, "textBoxWebServicePassword").Text = "secret";
+                Assert.Equal('*', Modal.Find<TextBox>(form, "textBoxWebServicePassword").PasswordChar);
                 Modal.Find<TextBox>(form, "textBoxSenderName").Text = "Ann Sender";
                 Modal.Find<Button>(form, "PreferencesOKButton").PerformClick();
                 Assert.False(form.Visible);
@@ -101,26 +105,48 @@ namespace FenroRix.Tests
         }
 
         [Fact]
-        public void ExportedSettingsImportIntoTheDialog()
+        public void ExportedSettingsImportIntoTheDialogWithTheirProfileAndPassword()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            Registry.CurrentUser.CreateSubKey(ProfilesKey + @"\Home").Close();
+            Registry.CurrentUser.CreateSubKey(ProfilesKey + @"\Work").Close();
+            ConfigSettings.TransportType = "webserviceclient";
+            ConfigSettings.WebServiceNotificationEmailAddress = "fax@example.com";
+            ConfigSettings.WebServiceUsername = "user";
+            ConfigSettings.WebServicePassword = "exported";
+            ConfigSettings.MAPIProfile = "work";
             ConfigSettings.SenderCompany = "Exported Co";
             ConfigSettings.ValidateDomestic = false;
-            using (Preferences form = new Preferences())
+            try
             {
-                new PreferencesPresenter(form).ExportSettings(file);
+                using (Preferences form = new Preferences())
+                {
+                    new PreferencesPresenter(form).ExportSettings(file);
+                }
+                Settings.Default.Reset();
+                ConfigSettings.MAPIProfile = "home";
+                ConfigSettings.WebServicePassword = "changed";
+                using (Preferences form = new Preferences())
+                {
+                    form.Show();
+                    Assert.True(form.ValidateFaxNumber);
+                    // The form's own presenter, which its OK button saves through.
+                    PreferencesPresenter presenter = (PreferencesPresenter)typeof(Preferences).GetField("presenter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    presenter.ImportSettings(file);
+                    Assert.Equal("Exported Co", form.SenderCompany);
+                    Assert.False(form.ValidateFaxNumber);
+                    Assert.True(form.PreferencesApplyButtonEnabled);
+                    Assert.Equal("work", form.ProfilesSelectedText);
+                    Modal.Find<Button>(form, "PreferencesOKButton").PerformClick();
+                    Assert.False(form.Visible);
+                }
+                Assert.Equal("exported", ConfigSettings.WebServicePassword);
             }
-            Settings.Default.Reset();
-            using (Preferences form = new Preferences())
+            finally
             {
-                form.Show();
-                Assert.True(form.ValidateFaxNumber);
-                new PreferencesPresenter(form).ImportSettings(file);
-                Assert.Equal("Exported Co", form.SenderCompany);
-                Assert.False(form.ValidateFaxNumber);
-                Assert.True(form.PreferencesApplyButtonEnabled);
+                Registry.CurrentUser.DeleteSubKeyTree(ProfilesKey, false);
+                File.Delete(file);
             }
-            File.Delete(file);
         }
     }
 }

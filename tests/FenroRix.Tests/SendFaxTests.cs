@@ -192,6 +192,23 @@ namespace FenroRix.Tests
         }
 
         [Fact]
+        public void SendWithOnlyARefusedNumberKeepsTheJobOpen()
+        {
+            using (SendFax form = new SendFax())
+            using (Modal modal = new Modal("OK"))
+            {
+                form.Show();
+                Deliver(form, "1", "1", PrintTiff(folder, "page.tif"));
+                form.RecipientFaxNumberToAdd = "555-0100";
+                Click(form, "buttonSend");
+                Assert.Contains("at least 10 digits", modal.Seen.Single());
+                Assert.True(form.Visible);
+                Assert.Equal("555-0100", form.RecipientFaxNumberToAdd);
+                Assert.NotNull(Modal.Find<Panel>(form, "panelImagePreview").BackgroundImage);
+            }
+        }
+
+        [Fact]
         public void CancelWithDataAsksFirstThenClears()
         {
             using (SendFax form = new SendFax())

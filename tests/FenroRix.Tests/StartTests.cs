@@ -93,7 +93,8 @@ namespace FenroRix.Tests
             CustomActionInstaller installer = new CustomActionInstaller();
             installer.Context = new InstallContext();
             Hashtable state = new Hashtable();
-            state["DP_TargetDir"] = @"C:\Program Files\FenroRix\";
+            // As Install saves it: the target folder without its trailing backslash.
+            state["DP_TargetDir"] = @"C:\Program Files\FenroRix";
             installer.Commit(state);
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(regPath))
             {
