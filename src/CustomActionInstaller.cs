@@ -59,10 +59,10 @@ namespace FenroRix
             DirectorySecurity dirSecurity = new DirectorySecurity();
             
             // Get NTAccount instance of 'everyone'
-            NTAccount nTAcount = new NTAccount("everyone");
+            NTAccount ntAccount = new NTAccount("everyone");
             
             // Set logs folder permissions 
-            dirSecurity.SetAccessRule(new FileSystemAccessRule(nTAcount, FileSystemRights.Modify, AccessControlType.Allow));
+            dirSecurity.SetAccessRule(new FileSystemAccessRule(ntAccount, FileSystemRights.Modify, AccessControlType.Allow));
             
             // Set log folder's permissions
             dirInfo.SetAccessControl(dirSecurity);

@@ -29,7 +29,7 @@ namespace FenroRix
         bool CoverPageNameVisible { get; set; }
         string WebServiceNotificationEmailAddress { get; set; }
         Color WebServiceNotificationEmailAddressBackColor { set; }
-        void WebServiceNotifciationEmailAddressSetFocus();
+        void WebServiceNotificationEmailAddressSetFocus();
         string WebServiceUserName { get; set; }
         Color WebServiceUserNameBackColor { set; }
         void WebServiceUserNameSetFocus();

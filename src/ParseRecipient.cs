@@ -67,9 +67,9 @@ namespace FenroRix
                 // Removing the token is what moves the loop on.
                 sPairs = sPairs.Remove(iStart, iEnd - iStart + 1);
                 // Keys match in any case, but values keep their case from sName.
-                String doit = sName.ToLower();
+                String lowerName = sName.ToLower();
 
-                if (doit.StartsWith("%{recptname:", StringComparison.Ordinal))
+                if (lowerName.StartsWith("%{recptname:", StringComparison.Ordinal))
                 {
                     // 12 is the length of "%{recptname:", and the final 1 drops the "}". For
                     // example "%{RecptName:Ann}" gives "Ann". A repeated key keeps the last value,
@@ -77,12 +77,12 @@ namespace FenroRix
                     String val = sName.Substring(12, sName.Length - 12 - 1);
                     this.RecipientName = val;
                 }
-                else if (doit.StartsWith("%{company:", StringComparison.Ordinal))
+                else if (lowerName.StartsWith("%{company:", StringComparison.Ordinal))
                 {
                     String val = sName.Substring(10, sName.Length - 10 - 1);
                     this.Company = val;
                 }
-                else if (doit.StartsWith("%{faxnumber:", StringComparison.Ordinal))
+                else if (lowerName.StartsWith("%{faxnumber:", StringComparison.Ordinal))
                 {
                     String val = sName.Substring(12, sName.Length - 12 - 1);
                     this.FaxNumber = val;

@@ -260,7 +260,7 @@ namespace FenroRix
             }
         }
 
-        public void WebServiceNotifciationEmailAddressSetFocus()
+        public void WebServiceNotificationEmailAddressSetFocus()
         {
             textBoxWebServiceNotificationEmailAddress.Focus();
         }

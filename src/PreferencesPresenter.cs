@@ -197,7 +197,7 @@ namespace FenroRix
 						{
 							view.ShowWarningMessage("You must set a notification email address");
 							view.SelectWebServiceTab();
-							view.WebServiceNotifciationEmailAddressSetFocus();
+							view.WebServiceNotificationEmailAddressSetFocus();
 							view.WebServiceNotificationEmailAddressBackColor = Color.Yellow;
 							view.FormCancelled = true;
 							return;
@@ -212,7 +212,7 @@ namespace FenroRix
 						{
 							view.ShowWarningMessage("Please supply a valid email address");
 							view.SelectWebServiceTab();
-							view.WebServiceNotifciationEmailAddressSetFocus();
+							view.WebServiceNotificationEmailAddressSetFocus();
 							view.WebServiceNotificationEmailAddressBackColor = Color.Yellow;
 							view.FormCancelled = true;
 							return;

@@ -40,10 +40,10 @@ namespace FenroRix
 
                 //scan for existing instances of app and exit if found.
                 WindowEnumFilter.WindowEnumFilter windowFilter = new WindowEnumFilter.WindowEnumFilter("FenroRixDialog");
-                WindowsEnum.WindowsEnum euw = new WindowsEnum.WindowsEnum(new WindowsEnum.WindowsEnum.WindowFilterHandler(windowFilter.WindowFilterHandler));
+                WindowsEnum.WindowsEnum windowEnumerator = new WindowsEnum.WindowsEnum(new WindowsEnum.WindowsEnum.WindowFilterHandler(windowFilter.WindowFilterHandler));
                 // Any window that passes the "FenroRixDialog" filter means another instance is
                 // running, so this one exits on the first match.
-                foreach (IntPtr windowHandle in euw.Enumerate(Win32.GetDesktopWindow()))
+                foreach (IntPtr windowHandle in windowEnumerator.Enumerate(Win32.GetDesktopWindow()))
                 {
                     log.Warn("Found existing application. Closing Application");
                     Application.Exit();
