@@ -81,8 +81,7 @@ namespace FenroRix
             try
             {
                 ExcelReader reader = new ExcelReader(view.ImportFile);
-                List<string> worksheetNames = reader.WorksheetNames;
-                view.WorksheetNames = worksheetNames;
+                view.WorksheetNames = reader.WorksheetNames;
                 view.DisplayWorksheetNames();
                 view.WorksheetGroupEnabled = true;
             }
@@ -101,8 +100,7 @@ namespace FenroRix
                 {
                     ExcelReader reader = new ExcelReader(view.ImportFile);
                     reader.FixupDomestic = view.FixupDomestic;
-                    DataTable records = reader.GetRecords(view.WorksheetName, true);
-                    view.Records = records;
+                    view.Records = reader.GetRecords(view.WorksheetName, true);
                     view.BindRecords();
                 }
             }
@@ -118,8 +116,7 @@ namespace FenroRix
             {
                 AddressBookCSVReader reader = new AddressBookCSVReader(view.ImportFile);
                 reader.FixupDomestic = view.FixupDomestic;
-                DataTable records = reader.GetRecords();
-                view.Records = records;
+                view.Records = reader.GetRecords();
                 view.BindRecords();
                 view.WorksheetNames = null;
                 view.DisplayWorksheetNames();

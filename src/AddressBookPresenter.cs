@@ -131,8 +131,7 @@ namespace FenroRix
                         view.ShowMessage("No records found to export");
                         return; // exit
                     }
-                    AddressBookCSVWriter w = new AddressBookCSVWriter(fileName);
-                    w.WriteRecords(addressBook);
+                    new AddressBookCSVWriter(fileName).WriteRecords(addressBook);
                     view.ShowMessage(addressBook.Rows.Count + " records exported");
                 }
                 else

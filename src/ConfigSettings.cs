@@ -277,7 +277,7 @@ namespace FenroRix
             {
                 if (string.IsNullOrEmpty(Properties.Settings.Default.WebServicePassword))
                 {
-                    return (string)Properties.Settings.Default.WebServicePassword;
+                    return Properties.Settings.Default.WebServicePassword;
                 }
                 else
                 {

@@ -83,8 +83,7 @@ namespace FenroRix
 
             foreach (string str in view.DocumentList)
             {
-                TifDocument t = new TifDocument(str);
-                tList.Add(t);
+                tList.Add(new TifDocument(str));
             }
 
             // With no documents left, the old preview is cleared instead of staying on screen.

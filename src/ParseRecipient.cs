@@ -74,18 +74,15 @@ namespace FenroRix
                     // 12 is the length of "%{recptname:", and the final 1 drops the "}". For
                     // example "%{RecptName:Ann}" gives "Ann". A repeated key keeps the last value,
                     // and unknown keys are dropped.
-                    String val = sName.Substring(12, sName.Length - 12 - 1);
-                    this.RecipientName = val;
+                    this.RecipientName = sName.Substring(12, sName.Length - 12 - 1);
                 }
                 else if (lowerName.StartsWith("%{company:", StringComparison.Ordinal))
                 {
-                    String val = sName.Substring(10, sName.Length - 10 - 1);
-                    this.Company = val;
+                    this.Company = sName.Substring(10, sName.Length - 10 - 1);
                 }
                 else if (lowerName.StartsWith("%{faxnumber:", StringComparison.Ordinal))
                 {
-                    String val = sName.Substring(12, sName.Length - 12 - 1);
-                    this.FaxNumber = val;
+                    this.FaxNumber = sName.Substring(12, sName.Length - 12 - 1);
                 }
             }
 

@@ -158,8 +158,7 @@ namespace FenroRix
             get
             {
                 // The result is null when nothing is selected or before BindTransports has run.
-                string selectedValue = PreferencesGeneralActiveTransportTechnologyComboBox.SelectedValue as string;
-                return selectedValue;
+                return PreferencesGeneralActiveTransportTechnologyComboBox.SelectedValue as string;
             }
             set
             {
@@ -727,9 +726,7 @@ namespace FenroRix
         private void saveFileDialog_FileOk(object sender, CancelEventArgs e)
         {
             var dialog = sender as SaveFileDialog;
-            string fileName = dialog.FileName;
-
-            presenter.ExportSettings(fileName);
+            presenter.ExportSettings(dialog.FileName);
         }
 
         private void PreferencesExportButton_Click(object sender, EventArgs e)
@@ -748,10 +745,8 @@ namespace FenroRix
                 if (openFileDialog.ShowDialog() != DialogResult.OK)
                     return;
 
-                string filePath = openFileDialog.FileName;
-
                 // Load the settings file
-                presenter.ImportSettings(filePath);
+                presenter.ImportSettings(openFileDialog.FileName);
             }
         }
     }

@@ -928,7 +928,6 @@ namespace FenroRix
                 if ("1" == packets[1]) // TIFF
                 {
                     AddFile(packets[2]);
-                    string traceMessage = String.Format("{0:T} Adding TIF {1}", DateTime.Now, packets[2]);
                 }
 
                 else if ("2" == packets[1]) // GRP
@@ -983,13 +982,10 @@ namespace FenroRix
                         ParseRecipient recipient = new ParseRecipient();
                         if (recipient.ParseRecipientFile(packets[2], 1))
                         {
-			                traceMessage = String.Format("{0:T} Extracted RecptName '{1}'", DateTime.Now, recipient.RecipientName);
                             view.RecipientNameToAdd = recipient.RecipientName;
 
-                            traceMessage = String.Format("{0:T} Extracted Company '{1}'", DateTime.Now, recipient.Company);
                             view.RecipientCompanyToAdd = recipient.Company;
                             
-                            traceMessage = String.Format("{0:T} Extracted FaxNumber '{1}'", DateTime.Now, recipient.FaxNumber);
                             view.RecipientFaxNumberToAdd = recipient.FaxNumber;
                         }
                     }

@@ -146,9 +146,8 @@ namespace FenroRix
 
             Image img = Image.FromFile(imageFile);
             FrameDimension dimension = new FrameDimension(img.FrameDimensionsList[0]);
-            // The frame count is not used to limit the loop, so an iLastPage beyond the image's
-            // frames fails in SelectActiveFrame.
-            int frames = img.GetFrameCount(dimension);
+            // The image's frame count does not limit the loop, so an iLastPage beyond its frames
+            // fails in SelectActiveFrame.
             int iFrame = parseRecipient.iFirstPage;
             Image pageImage = null;
             // Page numbers from the recipient file are 1-based, and frames are 0-based, hence
